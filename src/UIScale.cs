@@ -19,6 +19,7 @@ namespace Prototype
 		// Variables
 		static ConfigEntry<float>   percentage;
 		static Transform            instance;
+		static HashSet<Component>   resized = new();
 
 		// Methods
 		public void Awake()
@@ -68,7 +69,10 @@ namespace Prototype
 		[HarmonyPostfix]
 		static void Hook(Component __instance)
 		{
-			Resize(__instance, "Main Panel");
+			if (resized.Add(__instance))
+			{
+				Resize(__instance, "Main Panel");
+			}
 		}
 		[HarmonyPatch(typeof(CharacterSelectController), "Awake")]
 		[HarmonyPostfix]

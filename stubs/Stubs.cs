@@ -1,4 +1,4 @@
-// The host, not rebuilt: the game's start, which loads the plugin and opens the screen named on the command line,
+// The host, not rebuilt: the game's start, which loads the plugin and opens the screen named on the command line twice,
 // then plain stand-ins for Risk of Rain 2, Unity, BepInEx and HarmonyX's CreateAndPatchAll on Lib.Harmony.
 using BepInEx.Configuration;
 using HarmonyLib;
@@ -16,7 +16,7 @@ foreach (var rect in rects.Skip(1))
 {
 	screen.transform.children[rect.name] = rect;
 }
-foreach (var method in new[] { "Awake", "OnEnable" })
+foreach (var method in new[] { "Awake", "OnEnable", "OnEnable" })
 {
 	screen.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(screen, null);
 }
@@ -113,7 +113,6 @@ namespace BepInEx.Configuration
 		}
 	}
 	public class ConfigEntry<T> { public T Value; }
-	public class ConfigDescription { public ConfigDescription(string description, AcceptableValueBase acceptableValues) { } }
-	public class AcceptableValueBase { }
-	public class AcceptableValueRange<T> : AcceptableValueBase { public AcceptableValueRange(T min, T max) { } }
+	public class ConfigDescription { public ConfigDescription(string description, object acceptableValues) { } }
+	public class AcceptableValueRange<T> { public AcceptableValueRange(T min, T max) { } }
 }
